@@ -1,5 +1,4 @@
 // Stand-in for the Windows security API, which .NET refuses off Windows; compiled only there.
-// An account is known by its name alone, and a security object keeps its owner and rules in memory.
 using System.Collections.Generic;
 using System.IO;
 using System.Security.AccessControl;
