@@ -39,8 +39,14 @@ namespace VistaDeleteFolder
         {
             IdentityReference identity =
                 sec.GetOwner(typeof(SecurityIdentifier));
-            IdentityReference nameIdentity = identity.
-                Translate(typeof(NTAccount));
+            IdentityReference nameIdentity = identity;
+            try
+            {
+                nameIdentity = identity.
+                    Translate(typeof(NTAccount));
+            }
+            // An owner whose account is gone keeps its SID, and is replaced.
+            catch (IdentityNotMappedException) { }
             String nameCurrent = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
             // The owner is changed only when it differs, which skips an ownership change that is
             // not needed.
