@@ -20,7 +20,10 @@ namespace VistaDeleteFolder
                 fi.Delete();
             }
             foreach (DirectoryInfo subDirectory in di.GetDirectories())
-                DeleteFolder(subDirectory);
+                if (subDirectory.LinkTarget == null)
+                    DeleteFolder(subDirectory);
+                else
+                    subDirectory.Delete();
             di.Delete();
         }
     }
