@@ -28,7 +28,7 @@ namespace VistaDeleteFolder
                 .OfType<FileSystemAccessRule>().ToArray();
             foreach (FileSystemAccessRule rule in rules)
                 sec.RemoveAccessRuleAll(rule);
-            string id = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
+            string id = WindowsIdentity.GetCurrent().Name;
             // The current user ends up as the only identity added here, with full control of the
             // item.
             sec.AddAccessRule(new FileSystemAccessRule(id,
@@ -47,7 +47,7 @@ namespace VistaDeleteFolder
             }
             // An owner whose account is gone keeps its SID, and is replaced.
             catch (IdentityNotMappedException) { }
-            String nameCurrent = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
+            String nameCurrent = WindowsIdentity.GetCurrent().Name;
             // The owner is changed only when it differs, which skips an ownership change that is
             // not needed.
             if (nameIdentity.ToString() != nameCurrent)
